@@ -407,10 +407,10 @@ public class control : MonoBehaviour {
 			GetComponent<Rigidbody2D>().velocity = new Vector2(-transform.localScale.x/10,GetComponent<Rigidbody2D>().velocity.y);
 			// The airborne punch also forces a downward speed of 0.2.
 			GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x,-0.2f);
-			Instantiate(prefabKick, new Vector2(transform.position.x-transform.localScale.x/30, transform.position.y), Quaternion.identity);
+			Instantiate(prefabPunch, new Vector2(transform.position.x-transform.localScale.x/30, transform.position.y), Quaternion.identity);
 			next=Time.time+frameRate+0.5f;
 			yield return new WaitForSeconds(0.5f);
-			Instantiate(prefabKick, new Vector2(transform.position.x-transform.localScale.x/30, transform.position.y), Quaternion.identity);
+			Instantiate(prefabPunch, new Vector2(transform.position.x-transform.localScale.x/30, transform.position.y), Quaternion.identity);
 			anim.SetFloat("heroMove", 0);
 		}
 		else if(Input.GetKey("down") || y < 110*resDiv){
@@ -418,7 +418,7 @@ public class control : MonoBehaviour {
 			boxcoll.center = new Vector2(boxcoll.center.x, 0);
 			anim.SetFloat("heroMove", 8);
 			GetComponent<Rigidbody2D>().velocity = new Vector2(-transform.localScale.x/10,GetComponent<Rigidbody2D>().velocity.y);
-			Instantiate(prefabKick, new Vector2(transform.position.x-transform.localScale.x/30, transform.position.y), Quaternion.identity);
+			Instantiate(prefabPunch, new Vector2(transform.position.x-transform.localScale.x/30, transform.position.y), Quaternion.identity);
 			next=Time.time+frameRate+0.5f;
 			yield return new WaitForSeconds(0.5f);
 			anim.SetFloat("heroMove", 4);
@@ -428,7 +428,7 @@ public class control : MonoBehaviour {
 			boxcoll.center = new Vector2(boxcoll.center.x, 0);
 			anim.SetFloat("heroMove", 6);
 			GetComponent<Rigidbody2D>().velocity = new Vector2(-transform.localScale.x/10,GetComponent<Rigidbody2D>().velocity.y);
-			Instantiate(prefabKick, new Vector2(transform.position.x-transform.localScale.x/30, transform.position.y), Quaternion.identity);
+			Instantiate(prefabPunch, new Vector2(transform.position.x-transform.localScale.x/30, transform.position.y), Quaternion.identity);
 			next=Time.time+frameRate+0.5f;
 			yield return new WaitForSeconds(0.5f);
 			anim.SetFloat("heroMove", 0);
