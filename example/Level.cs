@@ -11,6 +11,9 @@ public class Level {
 	public readonly cameraFollow follow;
 	public readonly GameObject feet, front, przyciski;
 	public readonly Collider2D ground, wall, star, heart, shuriken, spike, door;
+	public Animator anim => hero.anim;
+	// The screen's width in units of an 800-pixel-wide screen, as the buttons are laid out.
+	readonly float resDiv;
 
 	public Level(int screenWidth = 800, int poziom = 1) {
 		Scene.objects.Clear();
@@ -18,6 +21,7 @@ public class Level {
 		Input.touches.Clear();
 		Time.time = 0;
 		Screen.width = screenWidth;
+		resDiv = screenWidth / 800f;
 
 		var heroObject = new GameObject("hero");
 		hero = heroObject.AddComponent<control>();
@@ -84,7 +88,6 @@ public class Level {
 	/// <summary>One finger on the button: at the given point in 800-wide units, or at its centre.</summary>
 	public void Touch(GUITexture button, TouchPhase phase, float x = -1, float y = -1) {
 		var box = button.pixelInset;
-		float resDiv = Screen.width / 800f;
 		Input.touches.Clear();
 		Input.touches.Add(new Touch {
 			position = x < 0 ? new Vector2(box.x + box.width / 2, box.y + box.height / 2) : new Vector2(x * resDiv, y * resDiv),
@@ -95,8 +98,6 @@ public class Level {
 	public void Meet(Collider2D other) => hero.gameObject.SendMessage("OnTriggerEnter2D", other);
 
 	public List<GameObject> Spawned(string prefab) => Scene.objects.FindAll(o => o.name == prefab + "(Clone)");
-
-	public Animator anim => hero.anim;
 
 	GameObject Sensor<T>(string name) where T : Component, new() {
 		var sensor = new GameObject(name);
@@ -109,7 +110,6 @@ public class Level {
 	GUITexture Button(string name, float x, float y, float side) {
 		var button = new GameObject(name);
 		button.transform.parent = przyciski.transform;
-		float resDiv = Screen.width / 800f;
 		var texture = button.AddComponent<GUITexture>();
 		texture.pixelInset = new Rect(x * resDiv, y * resDiv, side * resDiv, side * resDiv);
 		return texture;
