@@ -19,7 +19,7 @@ public class Level {
 		Scene.objects.Clear();
 		Input.keys.Clear();
 		Input.touches.Clear();
-		Time.time = 0;
+		Time.time = Time.fixedTime = 0;
 		Screen.width = screenWidth;
 		resDiv = screenWidth / 800f;
 
@@ -76,7 +76,7 @@ public class Level {
 		front.SendMessage("OnTriggerExit2D", wall);
 	}
 
-	/// <summary>Plays the given seconds of fixed steps, the hero touching the given collider throughout.</summary>
+	/// <summary>Plays the given seconds in frames of one fixed step each, the hero touching the given collider throughout.</summary>
 	public void Play(float seconds, Collider2D touching = null) {
 		for (int step = (int)System.Math.Round(seconds / Time.deltaTime); step > 0; step--) {
 			if (touching != null)

@@ -27,11 +27,9 @@ public class cameraFollow : MonoBehaviour {
 	{
 		if (target != null && control.dead != true && preDead != true)
 		{
-			// Dividing by speed scales the goal: with speed 2, a target at x=10 pulls the camera
-			// toward x=5.
-			Vector3 destination = target.position/speed;
+			Vector3 destination = target.position;
 			destination.z = transform.position.z;
-			transform.position = Vector3.Lerp(transform.position, destination, Time.deltaTime * cameraSpring);
+			transform.position = Vector3.Lerp(transform.position, destination, Time.deltaTime * cameraSpring * speed);
 		}
 	}
 	

@@ -102,7 +102,7 @@ public class control : MonoBehaviour {
 		Input.multiTouchEnabled = true;
 	}
 	
-	void FixedUpdate () {
+	void Update () {
 		// countSerca only drops while above zero, so it lands exactly on 0. The dead flag makes
 		// this run once.
 		if(countSerca == 0 && dead != true){

@@ -119,12 +119,19 @@ public class JobTests {
 	public void TouchButtonsAttackAndShowTheirStateUntilDeath() {
 		var level = Begin();
 		var kick = level.hero.kickTexture;
+		// At 125 frames a second most frames run no fixed step: a Began or Ended in one still counts.
+		Scene.Step(0.008f);
 		level.Touch(kick, TouchPhase.Began);
+		Scene.Step(0.008f);
+		level.Touch(kick, TouchPhase.Stationary);
 		level.Play(0.02f);
 		Assert.True(level.hero.kickT);
 		Assert.Single(level.Spawned("prefabKick"));
 		Assert.Equal("someTextureK1", kick.texture.name);
+		Scene.Step(0.008f);
 		level.Touch(kick, TouchPhase.Ended);
+		Scene.Step(0.008f);
+		Input.touches.Clear();
 		level.Play(0.02f);
 		Assert.False(level.hero.kickT);
 		Assert.Equal("someTextureK", kick.texture.name);
@@ -205,7 +212,8 @@ public class JobTests {
 		level.follow.speed = 2;
 		level.hero.transform.position = new Vector3(1, 1, 0);
 		level.Play(0.02f);
-		Assert.Equal(0.5f * 0.02f * 3, level.follow.transform.position.x, 4);
+		Assert.Equal(0.02f * 3 * 2, level.follow.transform.position.x, 4);
+		Assert.Equal(0.02f * 3 * 2, level.follow.transform.position.y, 4);
 		Assert.Equal(-10f, level.follow.transform.position.z);
 		control.countGwiazdy = 2;
 		level.Meet(level.door);

@@ -5,7 +5,7 @@ using System.Linq;
 namespace UnityEngine {
 
 	public static class Time {
-		public static float time, deltaTime = 0.02f;
+		public static float time, fixedTime, deltaTime = 0.02f;
 	}
 
 	public static class Screen {
@@ -34,17 +34,22 @@ namespace UnityEngine {
 		public static float GetFloat(string key, float defaultValue = 0f) => floats.GetValueOrDefault(key, defaultValue);
 	}
 
-	// The loaded scene's live objects, and one fixed step of the player loop.
+	// The loaded scene's live objects, and one frame of the player loop from where the physics
+	// leaves it: Update, due coroutines, OnGUI and due Destroys; then the clock moves on by the frame
+	// and the fixed steps due by then run, one a frame at the default length and none in most
+	// shorter frames. Trigger messages sent between two frames thus come before Update, as in Unity.
 	public static class Scene {
 		public static readonly List<GameObject> objects = new List<GameObject>();
 
-		public static void Step() {
-			foreach (var o in objects.ToArray()) o.SendMessage("FixedUpdate");
+		public static void Step(float frame = 0.02f) {
+			foreach (var o in objects.ToArray()) o.SendMessage("Update");
 			foreach (var o in objects.ToArray())
 				foreach (var behaviour in o.components.OfType<MonoBehaviour>().ToArray()) behaviour.ResumeDue();
 			foreach (var o in objects.ToArray()) o.SendMessage("OnGUI");
 			objects.RemoveAll(Destroyed);
-			Time.time += Time.deltaTime;
+			Time.time += frame;
+			for (; Time.fixedTime < Time.time; Time.fixedTime += Time.deltaTime)
+				foreach (var o in objects.ToArray()) o.SendMessage("FixedUpdate");
 		}
 
 		static bool Destroyed(GameObject o) =>
