@@ -41,13 +41,13 @@ namespace UnityEngine {
 	public static class Scene {
 		public static readonly List<GameObject> objects = new List<GameObject>();
 
-		public static void Step(float frame = 0.02f) {
+		public static void Step(float? frame = null) {
 			foreach (var o in objects.ToArray()) o.SendMessage("Update");
 			foreach (var o in objects.ToArray())
 				foreach (var behaviour in o.components.OfType<MonoBehaviour>().ToArray()) behaviour.ResumeDue();
 			foreach (var o in objects.ToArray()) o.SendMessage("OnGUI");
 			objects.RemoveAll(Destroyed);
-			Time.time += frame;
+			Time.time += frame ?? Time.deltaTime;
 			for (; Time.fixedTime < Time.time; Time.fixedTime += Time.deltaTime)
 				foreach (var o in objects.ToArray()) o.SendMessage("FixedUpdate");
 		}
